@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using UssManagement.Localization;
+
+namespace UssManagement
+{
+    /// <summary>
+    /// Данные, таблицы соответствия и запросы к ним
+    /// </summary>
+    public static class DefaultNamesStorage
+    {
+        #region Хранилище данных
+
+        //Ресурсы
+        private static readonly List<RegisteredComponent> _availableComponents = new List<RegisteredComponent>
+        {
+            new RegisteredComponent {SuiteShortName = Strings.lbProductNameSuite , ShortName = "AVGOV", SchemaShortVersion = "1"},
+            new RegisteredComponent {SuiteShortName = Strings.lbProductNameSuite , ShortName = "AVCONF", SchemaShortVersion = "1"},
+            new RegisteredComponent {SuiteShortName = Strings.lbProductNameSuite , ShortName = "NIPS", SchemaShortVersion = "1"}
+        };
+
+        private static readonly Dictionary<string, string> _suiteShortToDisplayName = new Dictionary<string, string>
+        {
+            {"SNS", "Secret Net Studio"},
+            {"DPS", "Data Protection Studio"}
+        };
+
+        private static readonly Dictionary<string, string> _componentShortToDisplayName = new Dictionary<string, string>
+        {
+            {"AVCONF", Strings.tabItemAvconfDisplayName},
+            {"AVGOV", Strings.tabItemAvgovDisplayName},
+            {"NIPS", Strings.tabItemNipsDisplayName}
+        };
+
+        private static readonly Dictionary<string, string> _schemaShortToDisplayName = new Dictionary<string, string>
+        {
+            {"1", "8.4"}
+        };
+
+        #endregion
+
+        #region Запросы
+
+        public static string GetUpdateServerUrl()
+        {
+            return Strings.lbUpdateSite;
+        }
+
+        public static List<RegisteredComponent> GetAvailableComponents()
+        {
+            return _availableComponents;
+        }
+
+        public static string GetSuiteDisplayName(string suiteShortName)
+        {
+            if (!_suiteShortToDisplayName.ContainsKey(suiteShortName))
+                throw new InvalidOperationException(Strings.exceptionNoSuitableSuiteName + suiteShortName);
+
+            return _suiteShortToDisplayName[suiteShortName];
+        }
+
+        public static string GetComponentDisplayName(string componentShortName)
+        {
+            if (!_componentShortToDisplayName.ContainsKey(componentShortName))
+                throw new InvalidOperationException(Strings.exceptionNoSuitableComponentName + componentShortName);
+
+            return _componentShortToDisplayName[componentShortName];
+        }
+
+        public static string GetSchemaDisplayName(string schemaShortName)
+        {
+            if (!_schemaShortToDisplayName.ContainsKey(schemaShortName))
+                throw new InvalidOperationException(Strings.exceptionNoSuitableSchemaVersionName + schemaShortName);
+
+            return _schemaShortToDisplayName[schemaShortName];
+        }
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace UssManagement.Events
+{
+	public class ComponentsDirtyChangedEvent : IEvent
+	{
+		public bool IsDirty { get; set; }
+	}
+}

@@ -1,0 +1,6 @@
+namespace UssManagement.Events
+{
+	public class ComponentsNeedAcceptChangesEvent : IEvent
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace UssManagement.Events
+{
+	public class NewComponentsForDownloadExistEvent : IEvent
+	{
+		public bool IsExist { get; set; }
+	}
+}
