@@ -467,7 +467,7 @@ namespace UssManagement.ViewModels
 		{
 			InteropCommandService.LogStack();
 
-			if (_stateModel.DownloadTasksManager.StatusCurrentUser == NetworkStatus.StatusNotRunning)
+			if (_stateModel.DownloadTasksManager.StatusCurrentUser == DownloadStatusCurrentUser.Waiting)
 			{
 				RunDownloadRequestHandler();
 			}

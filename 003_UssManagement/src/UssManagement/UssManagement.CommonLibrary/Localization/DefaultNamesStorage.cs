@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UssManagement.Localization;
 
 namespace UssManagement
@@ -7,16 +8,18 @@ namespace UssManagement
     /// <summary>
     /// Данные, таблицы соответствия и запросы к ним
     /// </summary>
-    public static class DefaultNamesStorage
+    public class ComponentNamesStorage
     {
+        public static ComponentNamesStorage Instance { get; } = new ComponentNamesStorage();
+
         #region Хранилище данных
 
         //Ресурсы
         private static readonly List<RegisteredComponent> _availableComponents = new List<RegisteredComponent>
         {
-            new RegisteredComponent {SuiteShortName = Strings.lbProductNameSuite , ShortName = "AVGOV", SchemaShortVersion = "1"},
-            new RegisteredComponent {SuiteShortName = Strings.lbProductNameSuite , ShortName = "AVCONF", SchemaShortVersion = "1"},
-            new RegisteredComponent {SuiteShortName = Strings.lbProductNameSuite , ShortName = "NIPS", SchemaShortVersion = "1"}
+            new RegisteredComponent {SuiteShortName = "SNS", ShortName = "AVGOV", SchemaShortVersion = "1"},
+            new RegisteredComponent {SuiteShortName = "SNS", ShortName = "AVCONF", SchemaShortVersion = "1"},
+            new RegisteredComponent {SuiteShortName = "SNS", ShortName = "NIPS", SchemaShortVersion = "1"}
         };
 
         private static readonly Dictionary<string, string> _suiteShortToDisplayName = new Dictionary<string, string>
@@ -41,17 +44,22 @@ namespace UssManagement
 
         #region Запросы
 
+        public bool IsComponentAvailable(string suiteShortName, string componentShortName, string schemaShortName)
+        {
+            return _availableComponents.Any(c => c.SuiteShortName == suiteShortName && c.ShortName == componentShortName && c.SchemaShortVersion == schemaShortName);
+        }
+
         public static string GetUpdateServerUrl()
         {
             return Strings.lbUpdateSite;
         }
 
-        public static List<RegisteredComponent> GetAvailableComponents()
+        public List<RegisteredComponent> GetAvailableComponents()
         {
             return _availableComponents;
         }
 
-        public static string GetSuiteDisplayName(string suiteShortName)
+        public string GetSuiteDisplayName(string suiteShortName)
         {
             if (!_suiteShortToDisplayName.ContainsKey(suiteShortName))
                 throw new InvalidOperationException(Strings.exceptionNoSuitableSuiteName + suiteShortName);
@@ -59,7 +67,7 @@ namespace UssManagement
             return _suiteShortToDisplayName[suiteShortName];
         }
 
-        public static string GetComponentDisplayName(string componentShortName)
+        public string GetComponentDisplayName(string suiteShortName, string componentShortName)
         {
             if (!_componentShortToDisplayName.ContainsKey(componentShortName))
                 throw new InvalidOperationException(Strings.exceptionNoSuitableComponentName + componentShortName);
@@ -67,7 +75,7 @@ namespace UssManagement
             return _componentShortToDisplayName[componentShortName];
         }
 
-        public static string GetSchemaDisplayName(string schemaShortName)
+        public string GetSchemaDisplayName(string suiteShortName, string componentShortName, string schemaShortName)
         {
             if (!_schemaShortToDisplayName.ContainsKey(schemaShortName))
                 throw new InvalidOperationException(Strings.exceptionNoSuitableSchemaVersionName + schemaShortName);
