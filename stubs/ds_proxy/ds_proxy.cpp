@@ -254,53 +254,53 @@ void EndTask(int64_t id, int errorCode, const std::string& dataOrDescription) {
 const int ErrorNotFound = 2;
 const int ErrorCancelled = 1223;
 
+uint32_t g_lastPackageId = 0;
+
+// Writes the package file step by step, reporting progress; false when the task is cancelled
+bool WritePackage(int64_t id, const std::string& fileName, uint64_t total) {
+    const uint64_t steps = 10;
+    std::ofstream out(fileName, std::ios::binary);
+    for (uint64_t step = 1; step <= steps; ++step) {
+        Task task;
+        {
+            std::lock_guard<std::mutex> guard(g_lock);
+            task = g_tasks[id];
+        }
+        if (task.cancelled) {
+            out.close();
+            unlink(fileName.c_str());
+            return false;
+        }
+        out << std::string(total / steps + (step == steps ? total % steps : 0), char('0' + step % 10));
+        out.flush();
+        std::string progress = "<op_res ret_code=\"0\"><in_progress><current_value>" + std::to_string(std::min(total, step * (total / steps))) +
+                               "</current_value><total_value>" + std::to_string(total) + "</total_value></in_progress></op_res>";
+        if (task.notify) task.notify(id, ToUtf16(progress).c_str());
+        std::this_thread::sleep_for(std::chrono::milliseconds(30));
+    }
+    return true;
+}
+
 void DownloadWork(int64_t id, std::string request) {
-    const uint64_t total = 64 * 1024, steps = 10;
+    const uint64_t total = 64 * 1024;
     std::vector<std::string> component;
+    uint32_t packageId;
     {
         std::lock_guard<std::mutex> guard(g_lock);
         for (auto& c : ReadRecords("components.txt"))
             if (c[0] == std::to_string(g_tasks[id].componentId)) component = c;
+        packageId = g_lastPackageId = std::max(g_lastPackageId + 1, NextId(ReadRecords("packages.txt")));
     }
     if (component.empty()) return EndTask(id, ErrorNotFound, "Component is not registered");
 
     char stamp[32];
     time_t now = time(nullptr);
     strftime(stamp, sizeof stamp, "%Y%m%d_%H%M%S", gmtime(&now));
-    uint32_t packageId;
-    {
-        std::lock_guard<std::mutex> guard(g_lock);
-        packageId = NextId(ReadRecords("packages.txt"));
-    }
     mkdir(PackagesDir().c_str(), 0755);
     std::string fileName = PackagesDir() + "/" + component[1] + "_" + component[2] + "_" + component[3] + "_" + stamp + "_" +
                            std::to_string(packageId) + ".kud";
-    std::string tempName = fileName + ".part";
-    {
-        std::ofstream out(tempName, std::ios::binary);
-        for (uint64_t step = 1; step <= steps; ++step) {
-            {
-                std::lock_guard<std::mutex> guard(g_lock);
-                if (g_tasks[id].cancelled) {
-                    out.close();
-                    unlink(tempName.c_str());
-                    goto cancelled;
-                }
-            }
-            out << std::string(total / steps + (step == steps ? total % steps : 0), char('0' + step % 10));
-            out.flush();
-            Task task;
-            {
-                std::lock_guard<std::mutex> guard(g_lock);
-                task = g_tasks[id];
-            }
-            std::string progress = "<op_res ret_code=\"0\"><in_progress><current_value>" + std::to_string(std::min(total, step * (total / steps))) +
-                                   "</current_value><total_value>" + std::to_string(total) + "</total_value></in_progress></op_res>";
-            if (task.notify) task.notify(id, ToUtf16(progress).c_str());
-            std::this_thread::sleep_for(std::chrono::milliseconds(30));
-        }
-    }
-    rename(tempName.c_str(), fileName.c_str());
+    if (!WritePackage(id, fileName + ".part", total)) return EndTask(id, ErrorCancelled, "Task was cancelled");
+    rename((fileName + ".part").c_str(), fileName.c_str());
     {
         std::lock_guard<std::mutex> guard(g_lock);
         auto packages = ReadRecords("packages.txt");
@@ -313,9 +313,7 @@ void DownloadWork(int64_t id, std::string request) {
         WriteRecords("current.txt", current);
         WriteFile("last_update.txt", std::to_string(Now()));
     }
-    return EndTask(id, 0, "<data />");
-cancelled:
-    EndTask(id, ErrorCancelled, "Task was cancelled");
+    EndTask(id, 0, "<data />");
 }
 
 // Opens a TCP connection to host:port, waiting 5 s at the most
