@@ -13,38 +13,31 @@ using Xunit;
 namespace UssManagement.Tests
 {
     /// <summary>
-    /// The stand-in for SNS.ds_proxy.dll, with the program's operations registered, in a new folder for each test
+    /// The stand-in for SNS.ds_proxy.dll with the program started once on it, then a new folder for each test
     /// </summary>
     public static class StandIn
     {
-        private static bool _registered;
-
-        public static readonly InteropCommandService Interop = new InteropCommandService();
+        public static ManagerStartup Started;
 
         public static string UseNewHome()
         {
-            var home = Path.Combine(Path.GetTempPath(), "uss-tests-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("SNS_DS_PROXY_HOME", home);
-            var error = string.Empty;
-            Assert.Equal(0, Interop.InitializeModule(ref error));
-            if (!_registered)
+            if (Started == null)
             {
-                _registered = true;
-                OperationHandlerStorage.RegisterSyncContextHandler(OperationContextName.GetConfigurationCtx, Interop.GetConfiguration);
-                OperationHandlerStorage.RegisterSyncContextHandler(OperationContextName.SetConfigurationCtx, Interop.SetConfiguration);
-                OperationHandlerStorage.RegisterSyncContextHandler(OperationContextName.RegisterComponentsCtx, Interop.RegisterComponents);
-                OperationHandlerStorage.RegisterSyncContextHandler(OperationContextName.GetRegisteredComponentsCtx, Interop.GetRegisteredComponents);
-                OperationHandlerStorage.RegisterSyncContextHandler(OperationContextName.GetComponentPackagesCtx, Interop.GetComponentDownloadPackages);
-                OperationHandlerStorage.RegisterSyncContextHandler(OperationContextName.GetComponentCurrentPackageCtx, Interop.GetComponentCurrentPackage);
-                OperationHandlerStorage.RegisterSyncContextHandler(OperationContextName.UpdateComponentsInfoCtx, Interop.UpdateComponentsInfo);
-                OperationHandlerStorage.RegisterSyncContextHandler(OperationContextName.GetActiveDownloadTasksCtx, Interop.GetActiveDownloadTasks);
-                OperationHandlerStorage.RegisterSyncContextHandler(OperationContextName.GetLastSucessUpdateTimeCtx, Interop.GetLastSuccessfulUpdateTime);
-                OperationHandlerStorage.RegisterAsyncContextHandler(OperationContextName.RunDownloadCtx, Interop.RunDownload);
-                OperationHandlerStorage.RegisterAsyncContextHandler(OperationContextName.CheckConnectionCtx, Interop.CheckConnection);
-                OperationHandlerStorage.RegisterAsyncContextHandler(OperationContextName.RollbackDownloadCtx, Interop.RollbackDownload);
-                OperationHandlerStorage.RegisterAsyncContextHandler(OperationContextName.DeleteDownloadPackageCtx, Interop.DeleteDownloadPackage);
+                SetNewHome();
+                Started = new ManagerStartup();
+                Assert.Null(Started.Start(new TestDialogService()));
             }
 
+            var home = SetNewHome();
+            var error = string.Empty;
+            Assert.Equal(0, new InteropCommandService().InitializeModule(ref error));
+            return home;
+        }
+
+        private static string SetNewHome()
+        {
+            var home = Path.Combine(Path.GetTempPath(), "uss-tests-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("SNS_DS_PROXY_HOME", home);
             return home;
         }
     }

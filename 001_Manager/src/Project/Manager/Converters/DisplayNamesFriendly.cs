@@ -10,17 +10,17 @@ namespace UssManagement.Converters
 
         static readonly Dictionary<TaskSchedulerOptions, string> schedulerOptionToFriendlyName = new Dictionary<TaskSchedulerOptions, string>()
         {
-            {TaskSchedulerOptions.DISABLED, Strings.cbSettingsScheduleDisabled},
-            {TaskSchedulerOptions.MONTHLY, Strings.cbSettingsScheduleMonthly},
-            {TaskSchedulerOptions.WEEKLY, Strings.cbSettingsScheduleWeekly},
-            {TaskSchedulerOptions.DAILY, Strings.cbSettingsScheduleDaily},
-            {TaskSchedulerOptions.HOURLY, Strings.cbSettingsScheduleHourly},
+            {TaskSchedulerOptions.disable, Strings.cbSettingsScheduleDisabled},
+            {TaskSchedulerOptions.monthly, Strings.cbSettingsScheduleMonthly},
+            {TaskSchedulerOptions.weekly, Strings.cbSettingsScheduleWeekly},
+            {TaskSchedulerOptions.daily, Strings.cbSettingsScheduleDaily},
+            {TaskSchedulerOptions.hourly, Strings.cbSettingsScheduleHourly},
         };
 
         static readonly Dictionary<DownloadStatusCommon, string> downloadStatusToTextFriendly = new Dictionary<DownloadStatusCommon, string>()
         {
             {DownloadStatusCommon.Waiting, Strings.lbStateWaiting},
-            {DownloadStatusCommon.Monitoring, Strings.lbStateRunning}
+            {DownloadStatusCommon.Downloading, Strings.lbStateRunning}
         };
 
         static readonly Dictionary<UInt16, string> daysOfWeekToFriendlyName = new Dictionary<ushort, string>()

@@ -17,9 +17,9 @@ namespace UssManagement.Converters
             {
                 case PackageStatus.Active:
                     return conv.Convert(Images.update_status_active, typeof(System.Windows.Media.Imaging.BitmapImage), null, culture);
-                case PackageStatus.Installing:
+                case PackageStatus.Installed:
                     return conv.Convert(Images.update_status_reserved, typeof(System.Windows.Media.Imaging.BitmapImage), null, culture);
-                case PackageStatus.Invalid:
+                case PackageStatus.Failed:
                     return conv.Convert(Images.update_status_invalid, typeof(System.Windows.Media.Imaging.BitmapImage), null, culture);
                 default:
                     return null;
