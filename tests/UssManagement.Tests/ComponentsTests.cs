@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using UssManagement.Localization;
@@ -183,6 +184,55 @@ namespace UssManagement.Tests
             components.StartWatchForDownloadPackages();
 
             Assert.Equal(Strings.dialogInvalidPackagesPathTitle, program.Dialogs.Shown.Single().Title);
+        }
+
+        [Fact]
+        public void RemovingPackagesOfAnUncheckedComponentKeepsItsActivePackage()
+        {
+            var program = new Program();
+            var components = program.NewComponents();
+            var configuration = program.NewConfiguration();
+            Download(program, components);
+            Download(program, components);
+
+            components.Components[0].AutoDownload = false;
+            configuration.SaveConfigurationCommand.Execute(null);
+            configuration.RemovePackagesForNewUncheckedComponentsCommand.Execute(null);
+            TestDispatcher.RunUntil(() => components.Components[0].Packages.Count == 1);
+
+            Assert.Equal(PackageStatus.Active, components.Components[0].Packages.Single().Status);
+            Assert.Equal(2, components.Components[1].Packages.Count);
+            Assert.False(configuration.NewComponentsForRemoveExist);
+        }
+
+        [Fact]
+        public void CancelRestoresTheComponentChoices()
+        {
+            var program = new Program();
+            var components = program.NewComponents();
+            var configuration = program.NewConfiguration();
+
+            components.NeedDownloadAll = false;
+            Assert.All(components.Components, c => Assert.False(c.AutoDownload));
+            configuration.CancelChangeConfigurationCommand.Execute(null);
+
+            Assert.All(components.Components, c => Assert.True(c.AutoDownload));
+            Assert.False(configuration.ComponentsDirty);
+        }
+
+        [Fact]
+        public void StatisticsMeasureThePackagesFolder()
+        {
+            var program = new Program();
+            var components = program.NewComponents();
+            Download(program, components);
+
+            program.State.UpdateStatisticsImmediately();
+            TestDispatcher.RunUntil(() => program.State.DriveStatistics.DownloadDriveUsedSpace > 0);
+
+            Assert.Equal(Path.Combine(program.Home, "packages"), program.State.DriveStatistics.DownloadDestDrive);
+            Assert.Equal(3 * 65536 / Math.Pow(2, 30), program.State.DriveStatistics.DownloadDriveUsedSpace, 12);
+            Assert.True(program.State.DriveStatistics.DownloadDriveTotalSpace >= program.State.DriveStatistics.DownloadDriveFreeSpace);
         }
     }
 }
