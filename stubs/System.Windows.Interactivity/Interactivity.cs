@@ -73,7 +73,7 @@ namespace System.Windows.Interactivity
     public static class Interaction
     {
         private static readonly DependencyProperty BehaviorsProperty =
-            DependencyProperty.RegisterAttached("Behaviors", typeof(BehaviorCollection), typeof(Interaction));
+            DependencyProperty.RegisterAttached("AttachedBehaviors", typeof(BehaviorCollection), typeof(Interaction));
 
         public static BehaviorCollection GetBehaviors(DependencyObject obj)
         {

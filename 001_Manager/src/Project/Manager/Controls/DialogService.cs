@@ -11,10 +11,19 @@ namespace UssManagement.Controls
         public bool ShowDialog<T>(T dialogModel) where T : DialogModelBase
         {
             var isQuestion = dialogModel is ConfirmationDialogModel;
+            var text = dialogModel.InformationText ?? string.Empty;
+            var title = dialogModel.Title ?? Strings.mainTitle;
+            var buttons = isQuestion ? MessageBoxButton.YesNo : MessageBoxButton.OK;
+            var image = isQuestion ? MessageBoxImage.Question : MessageBoxImage.Information;
             return Application.Current.Dispatcher.Invoke(() =>
-                MessageBox.Show(Application.Current.MainWindow, dialogModel.InformationText ?? string.Empty, dialogModel.Title ?? Strings.mainTitle,
-                                isQuestion ? MessageBoxButton.YesNo : MessageBoxButton.OK,
-                                isQuestion ? MessageBoxImage.Question : MessageBoxImage.Information) == MessageBoxResult.Yes);
+            {
+                // No owner while the program starts: there is no main window yet
+                var owner = Application.Current.MainWindow;
+                var result = owner != null
+                    ? MessageBox.Show(owner, text, title, buttons, image)
+                    : MessageBox.Show(text, title, buttons, image);
+                return result == MessageBoxResult.Yes;
+            });
         }
     }
 }
