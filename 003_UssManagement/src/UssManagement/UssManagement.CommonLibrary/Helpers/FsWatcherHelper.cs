@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Threading;
 using UssManagement.Localization;
 
 namespace UssManagement.Helpers
@@ -48,11 +50,24 @@ namespace UssManagement.Helpers
                 throw new DirectoryNotFoundException(Strings.exceptionPathForWatchNotSet + " " + PathToWatch);
             }
 
+            // The watcher raises its events on pool threads: hand them on to the thread that enabled the watch
+            var context = SynchronizationContext.Current;
             _watcher = new FileSystemWatcher(PathToWatch) { IncludeSubdirectories = true };
-            _watcher.Created += _watchable.FsObjectCreated;
-            _watcher.Deleted += _watchable.FsObjectDeleted;
-            _watcher.Renamed += _watchable.FsObjectRenamed;
+            _watcher.Created += (sender, e) => HandOn(context, () => _watchable.FsObjectCreated(sender, e));
+            _watcher.Deleted += (sender, e) => HandOn(context, () => _watchable.FsObjectDeleted(sender, e));
+            _watcher.Renamed += (sender, e) => HandOn(context, () => _watchable.FsObjectRenamed(sender, e));
             _watcher.EnableRaisingEvents = true;
+        }
+
+        private static void HandOn(SynchronizationContext context, Action action)
+        {
+            if (context == null)
+            {
+                action();
+                return;
+            }
+
+            context.Post(state => action(), null);
         }
     }
 }
