@@ -197,8 +197,11 @@ namespace UssManagement.Tests
 
             components.Components[0].AutoDownload = false;
             configuration.SaveConfigurationCommand.Execute(null);
+            var saved = components.LastSavedComponents[0];
             configuration.RemovePackagesForNewUncheckedComponentsCommand.Execute(null);
             TestDispatcher.RunUntil(() => components.Components[0].Packages.Count == 1);
+            Assert.Equal(2, saved.Packages.Count);
+            Assert.Equal(2, saved.PackagesSorted.Count);
 
             Assert.Equal(PackageStatus.Active, components.Components[0].Packages.Single().Status);
             Assert.Equal(2, components.Components[1].Packages.Count);

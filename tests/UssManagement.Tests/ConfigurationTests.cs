@@ -44,6 +44,10 @@ namespace UssManagement.Tests
             Assert.Equal(7, program.State.Hour);
             Assert.False(loaded.ProxyParametersModel.IsDirty);
             Assert.Equal(Strings.journalOpFinishSuccess, program.Journal.Entries.First().EventDescription);
+
+            var file = Path.Combine(program.Home, "configuration.xml");
+            File.WriteAllText(file, File.ReadAllText(file).Replace("https://", "http://"));
+            Assert.Equal("http://127.0.0.1:8443", program.NewConfiguration().ProxyParametersModel.SourceLocalServer);
         }
 
         [Fact]
@@ -123,6 +127,7 @@ namespace UssManagement.Tests
             proxy.SourceLocalServer = "http://server";
             Assert.Equal(Strings.validationInvalidAddressFormat, proxy["SourceLocalServer"]);
             Assert.False(proxy.IsValidModel());
+            Assert.NotEqual(new ProxySettingsDto { Password = "secret" }, new ProxySettingsDto { Password = "Secret" });
         }
 
         [Fact]

@@ -309,7 +309,13 @@ namespace UssManagement.Models
         public ObservableCollection<DownloadPackageInfoDomainModel> Packages
         {
             get { return _packages; }
-            set { SetProperty(ref _packages, value, "Packages"); }
+            set
+            {
+                _packages.CollectionChanged -= Packages_CollectionChanged;
+                SetProperty(ref _packages, value, "Packages");
+                _packages.CollectionChanged += Packages_CollectionChanged;
+                Packages_CollectionChanged(_packages, null);
+            }
         }
 
         private ObservableCollection<DownloadPackageInfoDomainModel> _packagesSorted = new ObservableCollection<DownloadPackageInfoDomainModel>();
@@ -328,7 +334,7 @@ namespace UssManagement.Models
                     ShortName = ShortName,
                     SchemaDisplayVersion = SchemaDisplayVersion,
                     SchemaShortVersion = SchemaShortVersion,
-                    Packages = Packages
+                    Packages = new ObservableCollection<DownloadPackageInfoDomainModel>(Packages)
                 };
         }
 
@@ -643,7 +649,7 @@ namespace UssManagement.Models
                 String.Compare(Address, target.Address, true) == 0 &&
                 Port == target.Port &&
                 String.Compare(User, target.User) == 0 &&
-                String.Compare(Password, target.Password, true) == 0 &&
+                String.Compare(Password, target.Password, false) == 0 &&
                 UseAuthorization == target.UseAuthorization;
         }
 

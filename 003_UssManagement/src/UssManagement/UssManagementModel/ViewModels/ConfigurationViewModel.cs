@@ -820,7 +820,7 @@ namespace UssManagement.ViewModels
         }
         
         /// <summary>
-        /// Добавление специального префикса "https://" для адреса сервера в случае, если он отсутствует
+        /// Добавление специального префикса "https://" для адреса сервера в случае, если в нем нет схемы
         /// </summary>
         private string GetPreparedServerUrl(string rawUrl)
         {
@@ -829,7 +829,7 @@ namespace UssManagement.ViewModels
             string preparedValue = rawUrl;
             string specialPrefix = "https://";
 
-            if (preparedValue.IndexOf(specialPrefix) == -1)
+            if (preparedValue.IndexOf("://") == -1)
             {
                 preparedValue = specialPrefix + preparedValue;
             }
