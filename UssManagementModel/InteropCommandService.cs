@@ -394,8 +394,7 @@ namespace UssManagement
         /// <param name="message"></param>
         public static void LogTrace(string message)
         {
-            string message_copy = string.Format("{0}{1}", LoggerPrefix, message);
-            add_message_to_log("TRACE", message_copy);
+            add_message_to_log("TRACE", string.Format("{0}{1}", LoggerPrefix, message));
         }
 
         /// <summary>
@@ -404,8 +403,7 @@ namespace UssManagement
         /// <param name="message"></param>
         public static void LogDebug(string message)
         {
-            string message_copy = string.Format("{0}{1}", LoggerPrefix, message);
-            add_message_to_log("DEBUG", message_copy);
+            add_message_to_log("DEBUG", string.Format("{0}{1}", LoggerPrefix, message));
         }
 
         /// <summary>
@@ -414,8 +412,7 @@ namespace UssManagement
         /// <param name="message"></param>
         public static void LogInfo(string message)
         {
-            string message_copy = string.Format("{0}{1}", LoggerPrefix, message);
-            add_message_to_log("INFO", message_copy);
+            add_message_to_log("INFO", string.Format("{0}{1}", LoggerPrefix, message));
         }
 
         /// <summary>
@@ -424,8 +421,7 @@ namespace UssManagement
         /// <param name="message"></param>
         public static void LogWarn(string message)
         {
-            string message_copy = string.Format("{0}{1}", LoggerPrefix, message);
-            add_message_to_log("WARN", message_copy);
+            add_message_to_log("WARN", string.Format("{0}{1}", LoggerPrefix, message));
         }
 
         /// <summary>
@@ -434,8 +430,7 @@ namespace UssManagement
         /// <param name="message"></param>
         public static void LogError(string message)
         {
-            string message_copy = string.Format("{0}{1}", LoggerPrefix, message);
-            add_message_to_log("ERROR", message_copy);
+            add_message_to_log("ERROR", string.Format("{0}{1}", LoggerPrefix, message));
         }
 
         /// <summary>
@@ -444,8 +439,7 @@ namespace UssManagement
         /// <param name="message"></param>
         public static void LogFatal(string message)
         {
-            string message_copy = string.Format("{0}{1}", LoggerPrefix, message);
-            add_message_to_log("FATAL", message_copy);
+            add_message_to_log("FATAL", string.Format("{0}{1}", LoggerPrefix, message));
         }
 
         /// <summary>

@@ -59,9 +59,7 @@ namespace UssManagement.ViewModels
 				() =>
 				{
 					ComponentChanged();
-				})
-			{
-			};
+				});
 
 			_components.PropertyChanged += (s, e) =>
 			{
@@ -315,8 +313,8 @@ namespace UssManagement.ViewModels
 							return false;
 						}
 
-						var isValidPath = !File.Exists(package.Name);
-						if (isValidPath)
+						var isFileMissing = !File.Exists(package.Name);
+						if (isFileMissing)
 						{
 							return true;
 						}
@@ -456,8 +454,8 @@ namespace UssManagement.ViewModels
 
 			await GetRegisteredComponentsRequestHandlerAsync();
 
-			var isComponentsExist = await TryGetAndCheckComponentPackages();
-			if (!isComponentsExist)
+			var isOk = await TryGetAndCheckComponentPackages();
+			if (!isOk)
 			{
 				ShowInvalidPackagesMessageDialog();
 			}
@@ -685,7 +683,7 @@ namespace UssManagement.ViewModels
 			LastSavedComponents.Clear();
 			foreach (var componentDomainModel in Components)
 			{
-				LastSavedComponents.Add(componentDomainModel.Copy() as ComponentInfoDomainModel);
+				LastSavedComponents.Add(componentDomainModel.Copy());
 			}
 		}
 
@@ -904,7 +902,7 @@ namespace UssManagement.ViewModels
 						_stateModel.DownloadTasksManager.RemoveTask(task.TaskId);
 					});
 
-					LogOperationToJournal(Strings.journalEventStopLoadUpdates, Strings.journalComponentList + " " + componentsString?.ToString(), JournalStatus.Information);
+					LogOperationToJournal(Strings.journalEventStopLoadUpdates, Strings.journalComponentList + " " + componentsString.ToString(), JournalStatus.Information);
 				}
 			}
 			catch (InvalidOperationException opEx)
@@ -975,7 +973,7 @@ namespace UssManagement.ViewModels
 				}
 
 				var syncOpResult = operationResult as SyncOperationResult;
-				if (!(operationResult is SyncOperationResult))
+				if (syncOpResult == null)
 				{
 					throw new ArgumentException(Strings.exceptionOpResultIsNotType + typeof(SyncOperationResult).Name);
 				}
@@ -1010,9 +1008,7 @@ namespace UssManagement.ViewModels
 					false,
 					() =>
 					{
-						var getDownloadActiveTasksRequest = new GetActiveDownloadTasksCommandRequest()
-						{
-						};
+						var getDownloadActiveTasksRequest = new GetActiveDownloadTasksCommandRequest();
 
 						return SerializationHelper.SerializeObjectToXmlString(
 							new DownloadServerCommandRequestTemplate<GetActiveDownloadTasksCommandRequest>()
@@ -1048,7 +1044,7 @@ namespace UssManagement.ViewModels
 				}
 
 				var syncOpResult = operationResult as SyncOperationResult;
-				if (!(operationResult is SyncOperationResult))
+				if (syncOpResult == null)
 				{
 					throw new ArgumentException(Strings.exceptionOpResultIsNotType + typeof(SyncOperationResult).Name);
 				}
@@ -1357,7 +1353,7 @@ namespace UssManagement.ViewModels
 				}
 
 				var syncOpResult = operationResult as SyncOperationResult;
-				if (!(operationResult is SyncOperationResult))
+				if (syncOpResult == null)
 				{
 					throw new ArgumentException(Strings.exceptionOpResultIsNotType + typeof(SyncOperationResult).Name);
 				}
@@ -1490,7 +1486,7 @@ namespace UssManagement.ViewModels
 				}
 
 				var syncOpResult = operationResult as SyncOperationResult;
-				if (!(operationResult is SyncOperationResult))
+				if (syncOpResult == null)
 				{
 					throw new ArgumentException(Strings.exceptionOpResultIsNotType + typeof(SyncOperationResult).Name);
 				}
@@ -1585,10 +1581,10 @@ namespace UssManagement.ViewModels
 						DeletePackageResponseHandler);
 
 					var componentFullName = string.Empty;
-					var deletion_componentInfo = Components.FirstOrDefault(c => c.ComponentId == SelectedPackage.ComponentId);
-					if (deletion_componentInfo != null)
+					var componentInfo = Components.FirstOrDefault(c => c.ComponentId == SelectedPackage.ComponentId);
+					if (componentInfo != null)
 					{
-						componentFullName = deletion_componentInfo.DisplayName + "/" + deletion_componentInfo.SchemaDisplayVersion;
+						componentFullName = componentInfo.DisplayName + "/" + componentInfo.SchemaDisplayVersion;
 					}
 
 					LogOperationToJournal(
@@ -1756,7 +1752,7 @@ namespace UssManagement.ViewModels
 				}
 
 				var syncOpResult = operationResult as SyncOperationResult;
-				if (!(operationResult is SyncOperationResult))
+				if (syncOpResult == null)
 				{
 					throw new ArgumentException(Strings.exceptionOpResultIsNotType + typeof(SyncOperationResult).Name);
 				}
@@ -1851,7 +1847,7 @@ namespace UssManagement.ViewModels
 				}
 
 				var syncOpResult = operationResult as SyncOperationResult;
-				if (!(operationResult is SyncOperationResult))
+				if (syncOpResult == null)
 				{
 					throw new ArgumentException(Strings.exceptionOpResultIsNotType + typeof(SyncOperationResult).Name);
 				}

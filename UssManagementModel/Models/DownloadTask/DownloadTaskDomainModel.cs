@@ -113,7 +113,7 @@ namespace UssManagement.Models
 			var isValidSessionId = int.TryParse(splittedInitiator[1], out var sessionId);
 			if (!isValidSessionId)
 			{
-				return $"{username}";
+				return username;
 			}
 
 			return $"{username} ({Strings.gridStateRowSession}: {sessionId})";

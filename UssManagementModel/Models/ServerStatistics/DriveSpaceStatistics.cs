@@ -64,8 +64,8 @@ namespace UssManagement.Models
             {
                 // if for some reason there is no folder for storing the updates created
                 // should use the default destination - drive C
-                var currDownadDestDir = InteropCommandService.GetPackagesDestinationDirectory();
-                this.DownloadDestDrive = string.IsNullOrEmpty(currDownadDestDir) ? _downloadDestDrive : currDownadDestDir;
+                var currDownloadDestDir = InteropCommandService.GetPackagesDestinationDirectory();
+                this.DownloadDestDrive = string.IsNullOrEmpty(currDownloadDestDir) ? _downloadDestDrive : currDownloadDestDir;
 
                 var destDriveInfo = new DriveInfo(DownloadDestDrive);               
 
@@ -74,9 +74,9 @@ namespace UssManagement.Models
                 // used space: if there is no updates folder, compute it from the drive's occupied space
                 // otherwise, sum up the files in the updates folder
                 this.DownloadDriveFreeSpace = destDriveInfo.TotalFreeSpace/bytesInGb;
-                this.DownloadDriveUsedSpace = string.IsNullOrEmpty(currDownadDestDir) ?
+                this.DownloadDriveUsedSpace = string.IsNullOrEmpty(currDownloadDestDir) ?
                         (destDriveInfo.TotalSize - destDriveInfo.TotalFreeSpace) / bytesInGb :
-                        Directory.GetFiles(currDownadDestDir, "*", SearchOption.AllDirectories)
+                        Directory.GetFiles(currDownloadDestDir, "*", SearchOption.AllDirectories)
                             .Sum(t => (new FileInfo(t).Length))/bytesInGb;
 
             }
