@@ -103,7 +103,7 @@ namespace UssManagement
                 }
                 else
                 {
-                    InteropCommandService.LogDebug(string.Format("Something goes wrong during async task creation."));
+                    InteropCommandService.LogDebug("Something goes wrong during async task creation.");
                     context.ProcessResult(BuildAsyncOperationResult(AsyncOperationStatus.Failed, taskId, -1, "Error during async task creation"));
                 }
             }

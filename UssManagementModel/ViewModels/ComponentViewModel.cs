@@ -403,7 +403,7 @@ namespace UssManagement.ViewModels
 		private void LogOperationToJournal(
 			string eventName,
 			string eventDescription,
-			JournalStatus opearationStatus)
+			JournalStatus operationStatus)
 		{
 			InteropCommandService.LogStack();
 
@@ -418,7 +418,7 @@ namespace UssManagement.ViewModels
 
 			_operationJournal.AddEntry(new JournalEntry()
 			{
-				Status = opearationStatus,
+				Status = operationStatus,
 				DateAndTime = ts,
 				EventName = eventName,
 				EventDescription = eventDescription,

@@ -317,9 +317,9 @@ namespace UssManagement.ViewModels
         /// </summary>
         /// <param name="eventName">Имя события</param>
         /// <param name="eventDescription">Описание события</param>
-        /// <param name="opearationStatus">Статус операции</param>
+        /// <param name="operationStatus">Статус операции</param>
         private void LogOperationToJournal(string eventName, string eventDescription,
-                                        JournalStatus opearationStatus)
+                                        JournalStatus operationStatus)
         {
             InteropCommandService.LogStack();
 
@@ -333,7 +333,7 @@ namespace UssManagement.ViewModels
 
             _operationJournal.AddEntry(new JournalEntry
             {
-                Status = opearationStatus,
+                Status = operationStatus,
                 DateAndTime = currentUtcUnixTime,
                 EventName = eventName,
                 EventDescription = eventDescription
