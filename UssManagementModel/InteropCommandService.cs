@@ -184,7 +184,7 @@ namespace UssManagement
         /// <returns>Assigned taskId</returns>
         public uint RollbackDownload(string requestXml, AsyncCommandCallbackCompleted callbackCompleted, AsyncCommandCallbackFailed callbackFailed, AsyncCommandCallbackNotify callbackNotify)
         {
-            return rollback_to_download_package(requestXml, callbackCompleted, callbackFailed);
+            return rollback_to_download_package(requestXml, callbackCompleted, callbackFailed, callbackNotify);
         }
 
         /// <summary>
@@ -195,7 +195,7 @@ namespace UssManagement
         /// <returns>Assigned taskId</returns>
         public uint DeleteDownloadPackage(string requestXml, AsyncCommandCallbackCompleted callbackCompleted, AsyncCommandCallbackFailed callbackFailed, AsyncCommandCallbackNotify callbackNotify)
         {
-            return delete_download_package(requestXml, callbackCompleted, callbackFailed);
+            return delete_download_package(requestXml, callbackCompleted, callbackFailed, callbackNotify);
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace UssManagement.Controls
 
         protected override void OnDetaching()
         {
+            DataObject.RemovePastingHandler(AssociatedObject, OnPaste);
             base.OnDetaching();
         }
 

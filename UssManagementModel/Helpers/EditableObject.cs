@@ -33,6 +33,11 @@ namespace UssManagement.Helpers
             get { return _errors.Count == 0; }
         }
 
+        protected int ErrorsCount
+        {
+            get { return _errors.Count; }
+        }
+
         protected override bool SetProperty<TValue>(ref TValue field, TValue value, [CallerMemberName] string propertyName = null)
         {
             if (EqualityComparer<TValue>.Default.Equals(field, value))

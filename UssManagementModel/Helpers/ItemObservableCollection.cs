@@ -63,6 +63,13 @@ namespace UssManagement.Helpers
             base.RemoveItem(index);
         }
 
+        protected override void SetItem(int index, T item)
+        {
+            this[index].PropertyChanged -= ItemPropertyChanged;
+            base.SetItem(index, item);
+            item.PropertyChanged += ItemPropertyChanged;
+        }
+
         protected override void ClearItems()
         {
             foreach (var item in Items)

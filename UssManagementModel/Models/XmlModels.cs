@@ -1007,7 +1007,7 @@ namespace UssManagement.Models
             {
                 if (DownloadSource != DownloadSourceOptions.LocalServer)
                 {
-                    isValid = true;
+                    isValid = ErrorsCount == 1;
                 }
             }
 

@@ -456,22 +456,22 @@ namespace UssManagement.ViewModels
             {
                 //Если есть изменения в параметрах прокси-сервера- применяем их
                 //Если есть изменения в параметрах подключения - тоже применяем
-                if (ProxyParametersModel.IsDirty == true)
+                if (!isExceptionOccur && ProxyParametersModel.IsDirty == true)
                 {
                     ProxyParametersModel.AcceptChanges();
                 }
 
-                if (NetworkParametersModel.IsDirty == true)
+                if (!isExceptionOccur && NetworkParametersModel.IsDirty == true)
                 {
                     NetworkParametersModel.AcceptChanges();
                 }
 
-                if (ScheduleParametersModel.IsDirty == true)
+                if (!isExceptionOccur && ScheduleParametersModel.IsDirty == true)
                 {
                     ScheduleParametersModel.AcceptChanges();
                 }
 
-                if (ComponentsDirty == true)
+                if (!isExceptionOccur && ComponentsDirty == true)
                 {
                     //Создать настройки для компонентов (если есть несохраненные изменения).
                     _ea.Trigger(new Events.ComponentsNeedAcceptChangesEvent());
@@ -944,7 +944,7 @@ namespace UssManagement.ViewModels
                     }
                 }
 
-                ProxyParametersModel.Url = GetPreparedServerUrl(newSettings.Url);
+                ProxyParametersModel.Url = uriAnalyzer.IsFile ? newSettings.Url : GetPreparedServerUrl(newSettings.Url);
 
                 ProxyOptions proxy;
                 Enum.TryParse<ProxyOptions>(newSettings.Proxy.Type, out proxy);

@@ -65,7 +65,7 @@ namespace UssManagement.Models
                 // if for some reason there is no folder for storing the updates created
                 // should use the default destination - drive C
                 var currDownloadDestDir = InteropCommandService.GetPackagesDestinationDirectory();
-                this.DownloadDestDrive = string.IsNullOrEmpty(currDownloadDestDir) ? _downloadDestDrive : currDownloadDestDir;
+                this.DownloadDestDrive = string.IsNullOrEmpty(currDownloadDestDir) ? @"C:\" : currDownloadDestDir;
 
                 var destDriveInfo = new DriveInfo(DownloadDestDrive);               
 
